@@ -1,0 +1,44 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Makes a nail pulse between white and light grey until physics takes over it.
+/// </summary>
+public class NailFlash : MonoBehaviour
+{
+    Material mat;
+    Rigidbody rig;
+
+    bool isok;
+
+    private void Start() {
+        // .material makes a per-instance copy, so each nail flashes independently.
+        mat = transform.GetComponent<MeshRenderer>().material;
+        rig = transform.GetComponent<Rigidbody>();
+        flash();
+    }
+
+    void flash() {
+        if (!isok) {
+            DOTween.Sequence()
+           .Append(mat.DOColor(new Color(1f, 1f, 1f, 1), 0.5f))
+           .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
+           .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
+           .Append(mat.DOColor(new Color(1f, 1f, 1f, 1f), 0.5f))
+           .SetLoops(-1)
+           .SetEase(Ease.Linear);
+        }
+    }
+
+    private void FixedUpdate() {
+        // The first physics step with the Rigidbody non-kinematic fades the nail to white once.
+        // isok stops it repeating.
+        if (!rig.isKinematic) {
+            if (!isok) {
+                mat.DOColor(new Color(1f, 1f, 1f, 1f), 1f);
+                isok = true;
+            }
+
+        }
+    }
+}
