@@ -44,8 +44,8 @@ public class ReadDataMannager : MonoBehaviour
 
             data.Id = int.Parse(fields[fieldIndex++]);
             data.Lock = int.Parse(fields[fieldIndex++]);
-            // The third column is cast to FigerType with no range check, so values outside 0-4
-            // give an unnamed enum value.
+            // The third column is cast to FigerType with no range check: 5 to 7 are the hand
+            // shapes (Edge, Rectangle, Circle) that GameManger.AddLevel loads.
             data.type = (FigerType)int.Parse(fields[fieldIndex++]);
             data.Leveltype = int.Parse(fields[fieldIndex++]);
 

@@ -33,6 +33,18 @@ public enum FigerType {
     /// 灯光控制
     /// </summary>
     灯光控制 = 4,
+    /// <summary>
+    /// 尖形指甲（Model/D/D1）
+    /// </summary>
+    Edge = 5,
+    /// <summary>
+    /// 方形指甲（Model/C/C1）
+    /// </summary>
+    Rectangle = 6,
+    /// <summary>
+    /// 圆形指甲（Model/B/B1）
+    /// </summary>
+    Circle = 7,
 };
 
 /// <summary>
@@ -51,4 +63,30 @@ public enum NailType {
     /// 紫色
     /// </summary>
     紫色 = 2,
+};
+
+/// <summary>
+/// 当前手持的工具
+/// </summary>
+public enum ToolsType {
+    /// <summary>
+    /// 卸甲工具（有耐久度）
+    /// </summary>
+    Remover,
+    /// <summary>
+    /// 指甲钳，剪掉装饰
+    /// </summary>
+    ZJQ,
+    /// <summary>
+    /// 刷子，擦除第一层
+    /// </summary>
+    Brush,
+    /// <summary>
+    /// 第二层
+    /// </summary>
+    Paint,
+    /// <summary>
+    /// 第三层
+    /// </summary>
+    Paint2,
 };
