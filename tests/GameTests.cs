@@ -289,4 +289,29 @@ public class GameTests : IDisposable
         Scrape();
         Assert.True(Shown(Game.NextFigerBtn));
     }
+
+    [Fact]
+    public void UnlockingACategory_HidesItsAdButtons()
+    {
+        var shop = Menu.shopViewInstance;
+        Run("click levels", "click special", "click category1");
+        for (int i = 0; i < 12; i++) Run("click coins");
+        Run("click unlock");
+        Assert.True(Shown(shop.AdBtns));
+        Run("click unlock");
+        Assert.False(Shown(shop.AdBtns));
+        Assert.Equal(new[] { 0, 0, 1, 1, 0, 0 }, Saved.LevelDataList.Select(l => l.Lock));
+    }
+
+    [Fact]
+    public void AllLevelsDone_AnEarlierLevelComesAtRandom()
+    {
+        Run("click start");
+        for (int i = 0; i < 6; i++) Run("click skip");
+        Assert.Equal(450, Saved.Coin);
+        Assert.All(Saved.LevelDataList, l => Assert.Equal(1, l.Lock));
+        Assert.Same(Game.handObj, GameObject.Find(Game.handObj.name));
+        Assert.InRange(Game.LevelIndex, 0, 4);
+        Assert.Equal("LEVEL " + (Game.LevelIndex + 1), Game.LevelNumTxt.text);
+    }
 }

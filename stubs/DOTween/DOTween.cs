@@ -26,7 +26,8 @@ namespace DG.Tweening
             loopsDone++;
             if (loops >= 0 && loopsDone >= loops)
             {
-                onComplete?.Invoke();
+                try { onComplete?.Invoke(); }
+                catch (Exception e) { Debug.Log("Exception in OnComplete: " + e); }
                 return true;
             }
             Rewind();

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point, Bilinear }
+    public enum FilterMode { Point }
     public enum TextureFormat { RGBA32 = 4 }
 
     public class Texture : Object
@@ -50,18 +50,15 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, object> values;
-        public Shader shader;
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             name = shader.name;
             values = new Dictionary<string, object>();
         }
 
         public Material(Material source)
         {
-            shader = source.shader;
             name = source.name;
             values = new Dictionary<string, object>(source.values);
         }

@@ -25,7 +25,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public Vector3 point;
         public float distance;
         /// <summary>Where the ray met the face it entered, 0 to 1 on each of that face's axes.</summary>
         public Vector2 textureCoord;
@@ -67,7 +66,7 @@ namespace UnityEngine
                 found = true;
                 hitInfo = new RaycastHit
                 {
-                    transform = box.transform, point = point, distance = near,
+                    transform = box.transform, distance = near,
                     textureCoord = new Vector2((point[u] - min[u]) / (max[u] - min[u]), (point[v] - min[v]) / (max[v] - min[v])),
                 };
             }
