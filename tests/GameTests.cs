@@ -75,6 +75,8 @@ public class GameTests : IDisposable
     {
         Run("click start");
         Assert.Equal("ZJQ(Clone)", Game.buesh.name);
+        Assert.True(Game.buesh.transform.GetChild(0).GetChild(2).gameObject.activeSelf);
+        Assert.False(Game.buesh.transform.GetChild(0).GetChild(3).gameObject.activeSelf);
         Run("drag 1 0 6");
         Assert.Equal(6, Regex.Matches(log.ToString(), "sound cut_02").Count);
         Assert.Equal("ZJQ(Clone)", Game.buesh.name);
@@ -86,6 +88,8 @@ public class GameTests : IDisposable
         Scrape();
         Assert.True(Shown(Game.ChangeToolBtn));
         Assert.False(Shown(Game.NextFigerBtn));
+        Assert.False(Game.buesh.transform.GetChild(0).GetChild(2).gameObject.activeSelf);
+        Assert.True(Game.buesh.transform.GetChild(0).GetChild(3).gameObject.activeSelf);
     }
 
     [Fact]
