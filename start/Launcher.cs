@@ -11,6 +11,8 @@ using UnityEngine.UI;
 
 public class Launcher
 {
+    /// <summary>About two seconds after a tap or key, so that the camera's tweens finish.</summary>
+    const float AfterTap = 2.2f;
     readonly GameObject canvas;
     public readonly MainMannager menu;
 
@@ -147,14 +149,14 @@ public class Launcher
                     .Select(g => g.GetComponent<Button>()).Where(b => b != null).Skip((int)Num(2, 1) - 1).FirstOrDefault();
                 if (button == null) { Console.WriteLine("no button " + a[1]); return; }
                 Safely(button.onClick.Invoke);
-                Wait(2.2f);
+                Wait(AfterTap);
                 return;
             case "drag":
                 Drag(Num(1, 0), Num(2, 0), (int)Num(3, 1));
                 return;
             case "key":
                 Input.Press(Enum.Parse<KeyCode>(a[1]));
-                Wait(2.2f);
+                Wait(AfterTap);
                 return;
             case "wait":
                 Wait(Num(1, 1));

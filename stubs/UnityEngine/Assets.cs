@@ -104,8 +104,9 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Stop() => isPlaying = false;
+        /// <summary>A one-shot does not count as playing, so nothing here ever plays.</summary>
+        public bool isPlaying => false;
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip) => Debug.Log($"sound {clip?.name} (volume {volume})");
     }
 

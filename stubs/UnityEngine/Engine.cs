@@ -51,7 +51,8 @@ namespace UnityEngine
             Send(m, "Awake");
         }
 
-        static bool Live(Component c) => !c.gameObject.destroyed && c.gameObject.activeInHierarchy;
+        /// <summary>Destroyed objects have already left the list, so only activity is left to ask.</summary>
+        internal static bool Live(Component c) => c.gameObject.activeInHierarchy;
 
         /// <summary>Calls the script's message method, public or not, if it has one.</summary>
         internal static void Send(Component c, string message, params object[] args)

@@ -34,8 +34,7 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
 
-        static List<BoxCollider> Boxes() => Engine.components.OfType<BoxCollider>()
-            .Where(b => !b.gameObject.destroyed && b.gameObject.activeInHierarchy).ToList();
+        static List<BoxCollider> Boxes() => Engine.components.OfType<BoxCollider>().Where(Engine.Live).ToList();
 
         /// <summary>The nearest box that the ray enters within the distance; a box the ray starts in is passed over.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -84,7 +83,7 @@ namespace UnityEngine
         /// <summary>Bodies that are not kinematic fall; boxes that start or stop overlapping tell their scripts.</summary>
         internal static void Step(float dt)
         {
-            foreach (var body in Engine.components.OfType<Rigidbody>().Where(r => !r.isKinematic && r.gameObject.activeInHierarchy).ToList())
+            foreach (var body in Engine.components.OfType<Rigidbody>().Where(r => !r.isKinematic && Engine.Live(r)).ToList())
             {
                 body.velocity.y -= 9.81f * dt;
                 body.transform.position += body.velocity * dt;
