@@ -75,17 +75,17 @@ public class DataMannager : MonoBehaviour
         {
             coin_ = coin + "";
         }
-        else if (coin >= 1000)
+        else if (coin < 1000000)
         {
             coin_ = string.Format("{0:f2}", coin / 1000f) + "k";
         }
-        else if (coin >= 10000)
+        else if (coin < 1000000000)
         {
-            coin_ = string.Format("{0:f1}", coin / 10000f) + "M";
+            coin_ = string.Format("{0:f1}", coin / 1000000f) + "M";
         }
-        else if (coin >= 100000)
+        else if (coin >= 1000000000)
         {
-            coin_ = string.Format("{0:f1}", coin / 100000f) + "B";
+            coin_ = string.Format("{0:f1}", coin / 1000000000f) + "B";
         }
         return coin_;
     }

@@ -35,10 +35,9 @@ public class DieView : MonoBehaviour
     /// </summary>
     public void ShutPanel() {
         gameObject.SetActive(false);
-        // The panel is already hidden, so the callbacks only hide it again. No reward is granted
-        // here.
+        // A watched video restarts the level through Rerver, as the revive button does.
         ControlsBase<AdControl>.Instance.ShowRwAd("level_fail_video",
-            () => { gameObject.SetActive(false); },
+            () => { gameObject.SetActive(false); MainMannager.MainInstance.GameInstance.Rerver(); },
             () => {  },
             () => { gameObject.SetActive(false);}
         );

@@ -78,7 +78,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     /// <summary>
     /// Escape opens the exit view and then requests the "exit_game" interstitial.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
 
         if (Input.GetKeyDown(KeyCode.Escape))
@@ -515,9 +515,9 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
         /*没有关卡出现随机关*/
         if (i==true)
         {
-            // Integer Random.Range excludes its upper bound, so Ids run from 0 to Count-2. If no
+            // Integer Random.Range excludes its upper bound, so Ids run from 0 to Count-1. If no
             // level has the drawn Id, handObj stays unchanged.
-            int index = Random.Range(0, DataMannager.DataInstance.datalist.LevelDataList.Count-1);
+            int index = Random.Range(0, DataMannager.DataInstance.datalist.LevelDataList.Count);
             for (int j = 0; j < DataMannager.DataInstance.datalist.LevelDataList.Count; j++)
             {
                 if (DataMannager.DataInstance.datalist.LevelDataList[j].Id == index)

@@ -10,6 +10,7 @@ public class NailFlash : MonoBehaviour
     Rigidbody rig;
 
     bool isok;
+    Sequence seq;
 
     private void Start() {
         // .material makes a per-instance copy, so each nail flashes independently.
@@ -20,21 +21,23 @@ public class NailFlash : MonoBehaviour
 
     void flash() {
         if (!isok) {
-            DOTween.Sequence()
+            seq = DOTween.Sequence()
            .Append(mat.DOColor(new Color(1f, 1f, 1f, 1), 0.5f))
            .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
            .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
            .Append(mat.DOColor(new Color(1f, 1f, 1f, 1f), 0.5f))
            .SetLoops(-1)
-           .SetEase(Ease.Linear);
+           .SetEase(Ease.Linear)
+           .SetLink(gameObject);
         }
     }
 
     private void FixedUpdate() {
-        // The first physics step with the Rigidbody non-kinematic fades the nail to white once.
-        // isok stops it repeating.
+        // The first physics step with the Rigidbody non-kinematic stops the flash and fades the
+        // nail to white once. isok stops it repeating.
         if (!rig.isKinematic) {
             if (!isok) {
+                seq.Kill();
                 mat.DOColor(new Color(1f, 1f, 1f, 1f), 1f);
                 isok = true;
             }

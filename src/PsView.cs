@@ -61,12 +61,15 @@ public class PsView : MonoBehaviour
 
     public void ppp() {
         gameObject.SetActive(true);
-       // A 0.01 s scale tween acts as a short delay before the 1 s alpha fade. Afterwards scale is
-       // 0, ready for the next call.
+        images.gameObject.SetActive(true);
+        Color color = images.color;
+       // A 0.01 s scale tween acts as a short delay before the 1 s alpha fade. Afterwards it is
+       // hidden with scale 0 and its colour back, ready for the next call.
        images.transform.DOScale(new Vector3(1, 1, 1), 0.01f).OnComplete(()=> {
             images.DOColor(new Color(0,0,0,0),1).OnComplete(()=> { 
                 images.gameObject.SetActive(false);
                 images.transform.localScale = new Vector3(0, 0, 0);
+                images.color = color;
             });
         });
     }
@@ -84,12 +87,9 @@ public class PsView : MonoBehaviour
         Click();
         isVideo = false;
         isok = true;
-        // Triple reward, e.g. coin 50 gives 150. It is added after Click has already saved and
-        // without waiting for the video callbacks.
-        DataMannager.DataInstance.datalist.Coin +=coin * 3;
-
+        // Triple reward, e.g. coin 50 gives 150. It is added and saved once the video is watched.
         ControlsBase<AdControl>.Instance.ShowRwAd("three_video",
-            () => {  },
+            () => { DataMannager.DataInstance.datalist.Coin +=coin * 3; DataMannager.DataInstance.SetData(); },
             () => {  },
             () => {  });
     }

@@ -30,11 +30,12 @@ public class ReadDataMannager : MonoBehaviour
     /// 读取关卡表
     /// </summary>
     IEnumerator ReadLevelDataTxt() {
-        // Each line must hold 4 + 15 + 5 + 2 = 26 tab-separated fields. An empty or short line,
-        // such as a trailing newline, makes int.Parse or the index throw.
+        // Each line must hold 4 + 15 + 5 + 2 = 26 tab-separated fields. Blank lines, such as a
+        // trailing newline, are skipped; a short line makes int.Parse or the index throw.
         string[] lines = Resources.Load<TextAsset>("Data/LevelData").text.Split('\n');
 
         foreach (string line in lines) {
+            if (line.Trim().Length == 0) continue;
             string[] fields = line.Split('\t');
             LevelData data = new LevelData();
             int fieldIndex = 0;

@@ -241,6 +241,21 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void FailScreen_WornRemoverOpensItAndTheVideoRestartsTheLevel()
+    {
+        Run("click start");
+        Pop();
+        Game.toolstype = ToolsType.Remover;
+        Run("drag 0 0 11");
+        Assert.True(Shown(Menu.dieviewInstance));
+        var hand = Game.handObj;
+        Run("click video");
+        Assert.False(Shown(Menu.dieviewInstance));
+        Assert.NotSame(hand, Game.handObj);
+        Assert.Equal(ToolsType.ZJQ, Game.toolstype);
+    }
+
+    [Fact]
     public void Exit_EscapeOpensThePromptAndExitEndsTheGame()
     {
         Run("key Escape");
@@ -315,7 +330,7 @@ public class GameTests : IDisposable
         Assert.Equal(450, Saved.Coin);
         Assert.All(Saved.LevelDataList, l => Assert.Equal(1, l.Lock));
         Assert.Same(Game.handObj, GameObject.Find(Game.handObj.name));
-        Assert.InRange(Game.LevelIndex, 0, 4);
+        Assert.InRange(Game.LevelIndex, 0, 5);
         Assert.Equal("LEVEL " + (Game.LevelIndex + 1), Game.LevelNumTxt.text);
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the ad SDK (ControlsBase, AdControl): each request is logged with its place; no ad
-// is shown and no callback is called. ExitGame quits the application.
+// is shown, and a rewarded video counts as watched to its end: onReward, then onClose. ExitGame
+// quits the application.
 using System;
 using UnityEngine;
 
@@ -17,7 +18,12 @@ public class AdControl : ControlsBase<AdControl>
     public void ShowBanner() => Debug.Log("ad: banner");
     public void HideBanner() => Debug.Log("ad: hide banner");
     public void ShowIntAd(string place) => Debug.Log("ad: interstitial " + place);
-    public void ShowRwAd(string place, Action onReward, Action onClose, Action onFail) => Debug.Log("ad: rewarded " + place);
+    public void ShowRwAd(string place, Action onReward, Action onClose, Action onFail)
+    {
+        Debug.Log("ad: rewarded " + place);
+        onReward();
+        onClose();
+    }
 
     public void ExitGame()
     {

@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): tweens that move a value from where it is when they start to
-// their end value over frames, sequences, loops and OnComplete. Not DOTween; every ease is linear.
+// their end value over frames, sequences, loops, OnComplete, links and Kill. Not DOTween; every ease is linear.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +16,7 @@ namespace DG.Tweening
     {
         internal int loops = 1, loopsDone;
         internal TweenCallback onComplete;
+        internal GameObject link;
 
         /// <summary>Moves on by dt; true once every loop is done and OnComplete has been called.</summary>
         internal abstract bool Advance(float dt);
@@ -95,7 +96,7 @@ namespace DG.Tweening
         internal static void Update(float dt)
         {
             foreach (var tween in running.ToList())
-                if (tween.Advance(dt)) running.Remove(tween);
+                if (tween.link?.destroyed == true || tween.Advance(dt)) running.Remove(tween);
         }
 
         public static void KillAll() => running.Clear();
@@ -112,7 +113,14 @@ namespace DG.Tweening
         /// <summary>-1 loops for ever.</summary>
         public static T SetLoops<T>(this T tween, int loops) where T : Tween { tween.loops = loops; return tween; }
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween => tween;
+        /// <summary>The tween is killed once the object is destroyed.</summary>
+        public static T SetLink<T>(this T tween, GameObject g) where T : Tween { tween.link = g; return tween; }
         public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween { tween.onComplete = action; return tween; }
+    }
+
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween tween) => DOTween.running.Remove(tween);
     }
 
     public static class ShortcutExtensions
