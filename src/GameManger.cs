@@ -191,7 +191,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
                 // gives x 128.
                 pixelUV.x *= lTexture.width;
                 pixelUV.y *= lTexture.height;
-                Draw(new Vector2(pixelUV.x,pixelUV.y));
+                Draw(pixelUV);
             }
             /*判断图案胜利*/
             if (lTexture!=null)
@@ -199,7 +199,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
                 // The nail counts as done once 28% of its pixels are cleared, e.g. at least 18351
                 // of 65536 on a 256x256 texture. OverFiger makes JudgeIsOver fire only once per
                 // nail.
-                if ((float) ve2list.Count / (float) (lTexture.width * lTexture.height) >= 0.28f && OverFiger == true)
+                if ((float) ve2list.Count / (lTexture.width * lTexture.height) >= 0.28f && OverFiger == true)
                 {
                     handObj.GetComponent<HandItme>().JudgeIsOver();
                     OverFiger = false;
@@ -226,7 +226,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
             {                    
                 if (colorlist.ContainsKey(new Vector2(j,i))==false)
                 {
-                    colorlist.Add(new Vector2(j,i),new Color(lTexture2.GetPixel(j,i).r,lTexture2.GetPixel(j,i).g,lTexture2.GetPixel(j,i).b,lTexture2.GetPixel(j,i).a));
+                    colorlist.Add(new Vector2(j,i),lTexture2.GetPixel(j,i));
                 }
             }
         }
@@ -452,7 +452,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
                     // progress.
                     if (lTexture.GetPixel(iPosXtemp,iPosYtemp).a!=0)
                     {
-                        lTexture.SetPixel((int)iPosXtemp,(int)iPosYtemp,Color.clear);
+                        lTexture.SetPixel(iPosXtemp,iPosYtemp,Color.clear);
                         if (ve2list.ContainsKey(new Vector2(iPosXtemp,iPosYtemp))==false)
                         {
                             ve2list.Add(new Vector2(iPosXtemp,iPosYtemp),1);

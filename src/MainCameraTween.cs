@@ -97,14 +97,14 @@ public class MainCameraTween : MonoBehaviour
         MainCamrear.GetComponent<Camera>().fieldOfView = 60;
         // This 0.2 s move is overridden by the 0.3 s move started on the next line on the same
         // transform.
-        MainCamrear.transform.DOMove(new Vector3(0, 1, -10),0.2f);
+        MainCamrear.DOMove(new Vector3(0, 1, -10),0.2f);
         MainCamrear.DOMove(new Vector3(-0.06f, 0.99f,-10), 0.3f).OnComplete(() => {
             MainCamrear.GetComponent<Camera>().DOFieldOfView(20, 1).OnComplete(()=> {
                 FigerMove(0);
                 IsMove2 = false;
             });
         });
-        MainCamrear.transform.eulerAngles = Vector3.zero;
+        MainCamrear.eulerAngles = Vector3.zero;
         MainMannager.MainInstance.GameInstance.handObj.transform.eulerAngles = new Vector3(0, 180, 0);
         
     }

@@ -40,9 +40,6 @@ public class ReadDataMannager : MonoBehaviour
             LevelData data = new LevelData();
             int fieldIndex = 0;
 
-            int id1 = 0;
-            int id2 = 0;
-
             data.Id = int.Parse(fields[fieldIndex++]);
             data.Lock = int.Parse(fields[fieldIndex++]);
             // The third column is cast to FigerType with no range check: 5 to 7 are the hand
@@ -50,10 +47,10 @@ public class ReadDataMannager : MonoBehaviour
             data.type = (FigerType)int.Parse(fields[fieldIndex++]);
             data.Leveltype = int.Parse(fields[fieldIndex++]);
 
-            // Five groups of three fields, one per finger. id1 numbers them 0 to 4.
+            // Five groups of three fields, one per finger, numbered 0 to 4.
             for (int i = 0; i < 5; i++) {
                 LevelFigerList levelFigerList = new LevelFigerList();
-                levelFigerList.id = id1++;
+                levelFigerList.id = i;
                 levelFigerList.Figer[0] = fields[fieldIndex++];
                 levelFigerList.Figer[1] = fields[fieldIndex++];
                 levelFigerList.Figer[2] = fields[fieldIndex++];
@@ -62,7 +59,7 @@ public class ReadDataMannager : MonoBehaviour
 
             for (int i = 0; i < 5; i++) {
                 LevelFigerSampleList levelFigerSampleList = new LevelFigerSampleList();
-                levelFigerSampleList.id = id2++;
+                levelFigerSampleList.id = i;
                 // Only slot i of each Sample array is filled, so group 2 keeps its value in
                 // Sample[2].
                 levelFigerSampleList.Sample[i] = fields[fieldIndex++];

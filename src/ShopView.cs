@@ -170,7 +170,6 @@ public class ShopView : MonoBehaviour
     {
         // The 500 coins are added and saved before the ad is requested.
         DataMannager.DataInstance.datalist.Coin += 500;
-        CoinText.text = DataMannager.DataInstance.ReturnCoin(DataMannager.DataInstance.datalist.Coin);
         DataMannager.DataInstance.SetData();
         CoinText.text = DataMannager.DataInstance.ReturnCoin(DataMannager.DataInstance.datalist.Coin);
 
