@@ -359,7 +359,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     {
         if (index==0)
         {
-            Tools.DOLocalRotate(new Vector3(0,0,0), 0.3f);//改变视觉
+            Tools.DOLocalRotate(Vector3.zero, 0.3f);//改变视觉
             PaoPao[0].localScale = new Vector3(0.6f, 0.6f, 0.6f);
             PaoPao[1].localScale = new Vector3(0.3f, 0.3f, 0.3f);
             PaoPao[2].localScale = new Vector3(0.3f, 0.3f, 0.3f);

@@ -172,7 +172,7 @@ public class HandItme : MonoBehaviour
         // The old _MainTex is moved to _NewTex first, because the next line overwrites it.
         Nails[index].GetComponent<MeshRenderer>().material.SetTexture("_NewTex", Nails[index].GetComponent<MeshRenderer>().material.GetTexture("_MainTex"));
         Nails[index].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", text);
-        Nails[index].GetComponent<MeshRenderer>().material.SetColor("_Diffuse", new Color(1f, 1f, 1f, 1f));
+        Nails[index].GetComponent<MeshRenderer>().material.SetColor("_Diffuse", Color.white);
 
        
         if (num == 1)

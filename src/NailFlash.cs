@@ -22,10 +22,10 @@ public class NailFlash : MonoBehaviour
     void flash() {
         if (!isok) {
             seq = DOTween.Sequence()
-           .Append(mat.DOColor(new Color(1f, 1f, 1f, 1), 0.5f))
+           .Append(mat.DOColor(Color.white, 0.5f))
            .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
            .Append(mat.DOColor(new Color(0.9056604f, 0.9056604f, 0.9056604f, 1f), 0.5f))
-           .Append(mat.DOColor(new Color(1f, 1f, 1f, 1f), 0.5f))
+           .Append(mat.DOColor(Color.white, 0.5f))
            .SetLoops(-1)
            .SetEase(Ease.Linear)
            .SetLink(gameObject);
@@ -38,7 +38,7 @@ public class NailFlash : MonoBehaviour
         if (!rig.isKinematic) {
             if (!isok) {
                 seq.Kill();
-                mat.DOColor(new Color(1f, 1f, 1f, 1f), 1f);
+                mat.DOColor(Color.white, 1f);
                 isok = true;
             }
 

@@ -65,10 +65,10 @@ public class PsView : MonoBehaviour
         Color color = images.color;
        // A 0.01 s scale tween acts as a short delay before the 1 s alpha fade. Afterwards it is
        // hidden with scale 0 and its colour back, ready for the next call.
-       images.transform.DOScale(new Vector3(1, 1, 1), 0.01f).OnComplete(()=> {
-            images.DOColor(new Color(0,0,0,0),1).OnComplete(()=> { 
+       images.transform.DOScale(Vector3.one, 0.01f).OnComplete(()=> {
+            images.DOColor(Color.clear,1).OnComplete(()=> { 
                 images.gameObject.SetActive(false);
-                images.transform.localScale = new Vector3(0, 0, 0);
+                images.transform.localScale = Vector3.zero;
                 images.color = color;
             });
         });
