@@ -125,7 +125,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
         // Reset the anchor so the next drag event only applies its own delta.
         mouseDown = Input.mousePosition;
         buesh.transform.LookAt(handObj.GetComponent<HandItme>().point[handObj.GetComponent<HandItme>().index].position);
-        test();
+        UseTool();
 
     }
 
@@ -134,7 +134,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     /// wear the remover, or scrape polish. The win check runs after a scrape but not after the
     /// other two, because those branches return early.
     /// </summary>
-    void test()
+    void UseTool()
     {
         IsDrag = true;
         if (Physics.Raycast(buesh.transform.GetChild(0).GetChild(0).position, Vector3.forward,out lHit, 50))
@@ -215,7 +215,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     /// </summary>
     public IEnumerator SaveTextureColor()
     {
-        lTexture2=(Texture2D)handObj.GetComponent<HandItme>().RerurnTextue();
+        lTexture2=(Texture2D)handObj.GetComponent<HandItme>().ReturnTexture();
         if (colorlist.Count>=1)
         {
             yield break;
@@ -479,7 +479,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
             ChangeToolBtn.gameObject.SetActive(false);
         }
         /*判断解锁*/
-        bool i = true;
+        bool isAllUnlocked = true;
         for (int j = 0; j < DataMannager.DataInstance.datalist.LevelDataList.Count; j++)
         {
             if (DataMannager.DataInstance.datalist.LevelDataList[j].Lock==0)
@@ -498,7 +498,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
                     str = "Model/B/B1";
                 }
 
-                i = false;
+                isAllUnlocked = false;
                 GameObject temp = Instantiate(Resources.Load<GameObject>(str));
                 // Every hand model spawns at this fixed spot, which the camera moves are aimed at.
                 temp.transform.position=new Vector3(0.02f,0.88f,-9.63f);
@@ -513,14 +513,14 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
         }
 
         /*没有关卡出现随机关*/
-        if (i==true)
+        if (isAllUnlocked==true)
         {
             // Integer Random.Range excludes its upper bound, so Ids run from 0 to Count-1. If no
             // level has the drawn Id, handObj stays unchanged.
-            int index = Random.Range(0, DataMannager.DataInstance.datalist.LevelDataList.Count);
+            int randomId = Random.Range(0, DataMannager.DataInstance.datalist.LevelDataList.Count);
             for (int j = 0; j < DataMannager.DataInstance.datalist.LevelDataList.Count; j++)
             {
-                if (DataMannager.DataInstance.datalist.LevelDataList[j].Id == index)
+                if (DataMannager.DataInstance.datalist.LevelDataList[j].Id == randomId)
                 {
                     string str = string.Empty;
                     if (DataMannager.DataInstance.datalist.LevelDataList[j].type==FigerType.Edge)
@@ -549,7 +549,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
         }
 
         LevelNumTxt.text = "LEVEL "+(LevelIndex+1);
-        ChangeHaneColor();
+        ChangeHandColor();
     }
 
     /// <summary>
@@ -610,7 +610,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
         
         LevelNumTxt.text = "LEVEL "+(LevelIndex+1);
         LevelPanelToGame();
-        ChangeHaneColor();
+        ChangeHandColor();
     }
     public void LevelPanelToGame()
     {
@@ -640,7 +640,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     /// Replaces the held tool with a fresh model for toolstype at pos. The brush and paint tips
     /// show the hand's texture.
     /// </summary>
-    public void Tools_(Vector3 pos)
+    public void SpawnTool(Vector3 pos)
     {
 
         Destroy(buesh);
@@ -655,25 +655,25 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
             // sharedMaterial changes the material asset itself, so every object using it shows
             // this texture.
             buesh.transform.GetChild(0).GetChild(2).GetComponent<MeshRenderer>().sharedMaterial.mainTexture =
-                handObj.GetComponent<HandItme>().RerurnTextue();
+                handObj.GetComponent<HandItme>().ReturnTexture();
             buesh.transform.GetChild(0).GetChild(3).GetComponent<MeshRenderer>().sharedMaterial.mainTexture =
-                handObj.GetComponent<HandItme>().RerurnTextue();
+                handObj.GetComponent<HandItme>().ReturnTexture();
         }
         else if (toolstype==ToolsType.Paint)
         {
             buesh=Instantiate(Resources.Load<GameObject>("Model/Paint"));
             buesh.transform.GetChild(0).GetChild(2).GetComponent<MeshRenderer>().sharedMaterial.mainTexture =
-                handObj.GetComponent<HandItme>().RerurnTextue();
+                handObj.GetComponent<HandItme>().ReturnTexture();
         }else if (toolstype==ToolsType.Paint2)
         {
             buesh=Instantiate(Resources.Load<GameObject>("Model/Paint"));
             buesh.transform.GetChild(0).GetChild(2).GetComponent<MeshRenderer>().sharedMaterial.mainTexture =
-                handObj.GetComponent<HandItme>().RerurnTextue();
+                handObj.GetComponent<HandItme>().ReturnTexture();
         }
         buesh.transform.position=pos;
     }
 
-    public void Tools_2(bool OK)
+    public void ShowToolHead(bool OK)
     {
         // Child 2 and child 3 are shown alternately, never both at once.
         buesh.transform.GetChild(0).GetChild(2).gameObject.SetActive(OK);
@@ -723,7 +723,7 @@ public class GameManger : MonoBehaviour,IPointerEnterHandler,IDragHandler,IBegin
     /// <summary>
     /// sharedMaterial tints every renderer sharing the hand material, not just this hand.
     /// </summary>
-    void ChangeHaneColor()
+    void ChangeHandColor()
     {
         handObj.transform.Find("hand").GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.color =
             MainMannager.MainInstance.color;

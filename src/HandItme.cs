@@ -17,7 +17,7 @@ public class HandItme : MonoBehaviour
     /// 指甲较少五个的换工具次数
     /// </summary>
     public int NaillNum;
-    private Texture2D text;
+    private Texture2D nextTexture;
     public int type;
     public Transform[] point;
 
@@ -111,7 +111,7 @@ public class HandItme : MonoBehaviour
     /// </summary>
     public void clickgame()
     {
-        MainMannager.MainInstance.GameInstance.Tools_(points[index]); 
+        MainMannager.MainInstance.GameInstance.SpawnTool(points[index]); 
     }
     /// <summary>
     /// Moves the current nail to its next layer. If none is left, it moves to the next finger, or
@@ -134,7 +134,7 @@ public class HandItme : MonoBehaviour
             tt2.SetPixels(tt.GetPixels());
             tt2.Apply();
             // Stored for ChangeToolsClick, which puts it on the nail as the new _MainTex.
-            text = tt2;
+            nextTexture = tt2;
         }
         MainMannager.MainInstance.GameInstance.ve2list.Clear();
         if (isnext)
@@ -171,7 +171,7 @@ public class HandItme : MonoBehaviour
     {
         // The old _MainTex is moved to _NewTex first, because the next line overwrites it.
         Nails[index].GetComponent<MeshRenderer>().material.SetTexture("_NewTex", Nails[index].GetComponent<MeshRenderer>().material.GetTexture("_MainTex"));
-        Nails[index].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", text);
+        Nails[index].GetComponent<MeshRenderer>().material.SetTexture("_MainTex", nextTexture);
         Nails[index].GetComponent<MeshRenderer>().material.SetColor("_Diffuse", Color.white);
 
        
@@ -206,7 +206,7 @@ public class HandItme : MonoBehaviour
             // Without Apply the pixel changes would not reach the GPU.
             gs.Apply();
         }
-        MainMannager.MainInstance.GameInstance.Tools_(points[index]);
+        MainMannager.MainInstance.GameInstance.SpawnTool(points[index]);
         MainMannager.MainInstance.GameInstance.index++;
         MainMannager.MainInstance.GameInstance.RoundPaoPao();
         MainMannager.MainInstance.GameInstance.OverFiger = true;
@@ -217,7 +217,7 @@ public class HandItme : MonoBehaviour
     /// 返回上一次的遮罩
     /// </summary>
     /// <returns></returns>
-    public Texture RerurnTextue()
+    public Texture ReturnTexture()
     {
        return  Nails[index].GetComponent<MeshRenderer>().material.GetTexture("_MainTex");
     }
@@ -233,7 +233,7 @@ public class HandItme : MonoBehaviour
             MainMannager.MainInstance.GameInstance.index++;
             MainMannager.MainInstance.GameInstance.RoundPaoPao();
             MainMannager.MainInstance.GameInstance.toolstype = ToolsType.Brush;
-            MainMannager.MainInstance.GameInstance.Tools_(points[index]);
+            MainMannager.MainInstance.GameInstance.SpawnTool(points[index]);
 
         }
     }

@@ -152,10 +152,10 @@ public class MainMannager : MonoBehaviour
     }
 
     /// <summary>
-    /// isshut == true means sound ON (volume 1); false mutes both sources.
+    /// isopen == true means sound ON (volume 1); false mutes both sources.
     /// </summary>
-    public void ShutMusic(bool isshut) {
-        if (isshut) {
+    public void ShutMusic(bool isopen) {
+        if (isopen) {
             Source.volume = 1;
             Source2.volume = 1;
         }

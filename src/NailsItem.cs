@@ -2,14 +2,14 @@ using UnityEngine;
 public class NailsItem : MonoBehaviour
 {
     /// <summary>
-    /// Contact with the nail turns the game's Tools_2 state on, and losing contact turns it off.
+    /// Contact with the nail turns the tool's head on, and losing contact turns it off.
     /// </summary>
     private void OnCollisionEnter(Collision collision)
     {
-        MainMannager.MainInstance.GameInstance.Tools_2(true);
+        MainMannager.MainInstance.GameInstance.ShowToolHead(true);
     }
     private void OnCollisionExit(Collision collision)
     {
-        MainMannager.MainInstance.GameInstance.Tools_2(false);
+        MainMannager.MainInstance.GameInstance.ShowToolHead(false);
     }
 }

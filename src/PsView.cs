@@ -27,7 +27,7 @@ public class PsView : MonoBehaviour
     /// </summary>
     public void Inint(int id) {
         // The result is that the screen shows while the overlay image fades out from full scale.
-        ppp();
+        PhotoFlash();
         // Looks the level up by Id, not by index. If no Id matches, coin keeps its previous value.
         for (int i = 0; i < DataMannager.DataInstance.datalist.LevelDataList.Count; i++) {
             if (DataMannager.DataInstance.datalist.LevelDataList[i].Id == id) {
@@ -59,7 +59,7 @@ public class PsView : MonoBehaviour
         
     }
 
-    public void ppp() {
+    public void PhotoFlash() {
         gameObject.SetActive(true);
         images.gameObject.SetActive(true);
         Color color = images.color;
